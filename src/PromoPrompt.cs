@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Shows the one-time promo dialog after the automatic sign-in setting exists, and grants the promo

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 /// <summary>
 /// Initializes the Unity Purchasing module, sells the barnacles consumables and offers restore functionality.

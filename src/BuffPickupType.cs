@@ -1,0 +1,6 @@
+public enum BuffPickupType
+{
+    Speed,
+    Googles,
+    Knife
+}
