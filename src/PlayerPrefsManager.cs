@@ -52,9 +52,7 @@ public class PlayerPrefsManager : MonoBehaviour {
         if (!PlayerPrefs.HasKey(CHARACTER_MODEL_KEY + "_" + "default" + "_unlocked"))
             SetCharacterModelUnlocked("default");
 
-        // The key names "default" but the next line writes the key for "default_skin_0", so this
-        // check stays true and the texture unlock is rewritten on every call.
-        if (!PlayerPrefs.HasKey(CHARACTER_TEXTURE_KEY + "_" + "default" + "_unlocked"))
+        if (!PlayerPrefs.HasKey(CHARACTER_TEXTURE_KEY + "_" + "default_skin_0" + "_unlocked"))
             SetCharacterTextureUnlocked("default_skin_0");
 
         if (!PlayerPrefs.HasKey(BARNACLES_KEY))

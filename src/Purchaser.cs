@@ -177,7 +177,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     }
 
 	/// <summary>
-	/// No branch adds barnacles; every known product only logs. Returning Complete tells the store
+	/// Each known product adds its barnacles to the saved balance. Returning Complete tells the store
 	/// the purchase is finished, so it will not be delivered again on the next launch, even for
 	/// unrecognized ids.
 	/// </summary>
@@ -188,14 +188,17 @@ public class Purchaser : MonoBehaviour, IStoreListener
         if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_1000_BARNACLES, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            PlayerPrefsManager.SetBarnacles(PlayerPrefsManager.GetBarnacles() + 1000);
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_5000_BARNACLES, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            PlayerPrefsManager.SetBarnacles(PlayerPrefsManager.GetBarnacles() + 5000);
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_10000_BARNACLES, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            PlayerPrefsManager.SetBarnacles(PlayerPrefsManager.GetBarnacles() + 10000);
         }
         else
         {

@@ -28,7 +28,7 @@ public class SeagullSpawner : MonoBehaviour
         {
             Spawn();
             // The chance steps up with eggs: 0.1 above 200 and 0.15 above 400. Nothing here ever
-            // lowers it.
+            // lowers it; Reset brings back the starting chance.
             if (scoreKeeper.eggs > 200 && scoreKeeper.eggs <= 400)
             {
                 chanceToSpawnSeagull = 0.1f;
@@ -86,6 +86,7 @@ public class SeagullSpawner : MonoBehaviour
     public void Reset()
     {
         timer = 0f;
+        chanceToSpawnSeagull = startChanceToSpawnSeagull;
         Start();
         ResetIndicators();
     }
