@@ -5,14 +5,17 @@ using Xunit;
 public class WorldTests : SceneTest
 {
     GameObject player;
+    SpawnLists lists;
+    Pickups pickups;
+    ScoreKeeper scoreKeeper;
     EnvironmentSpawner spawner;
 
     /// <summary>A beach with a sand zone and a reef zone, the crab standing at the spawner.</summary>
     EnvironmentSpawner Beach(float y, params float[] thresholds)
     {
-        ScoreKeeper scoreKeeper = Make<ScoreKeeper>("ScoreKeeper");
+        scoreKeeper = Make<ScoreKeeper>("ScoreKeeper");
         scoreKeeper.zoneTresholdPosition = thresholds;
-        SpawnLists lists = Make<SpawnLists>("SpawnLists");
+        lists = Make<SpawnLists>("SpawnLists");
         lists.zones = new List<SpawnLists.Zone> { Zone(Prefab("SandRock")), Zone(Prefab("ReefRock", "OctoCheck")) };
         lists.zoneDet = new List<SpawnLists.ZoneDetails>
         {
@@ -23,20 +26,25 @@ public class WorldTests : SceneTest
         lists.buffs = new List<GameObject>();
         lists.enemiesSmall = new List<GameObject>();
         lists.gameObject.SendMessage("OnValidate");
-        Pickups pickups = Make<Pickups>("Pickups");
+        pickups = Make<Pickups>("Pickups");
         pickups.spawnList = lists;
         pickups.masterController = Make<MasterController>("MasterController");
         player = Make<CrabBehaviour>("Crab", 0, y).gameObject;
-        spawner = Make<EnvironmentSpawner>("Spawner", 0, y);
-        spawner.player = player;
-        spawner.spawnList = lists;
-        spawner.spawnPositionsParent = new GameObject("SpawnPositions").transform;
-        spawner.pickups = pickups;
-        spawner.scoreKeeper = scoreKeeper;
-        spawner.ground = Make<MeshRenderer>("Ground");
-        spawner.groundTextures = new[] { new Material { name = "Sand" }, new Material { name = "Reef" } };
-        spawner.transitionTexture = new[] { new Material { name = "SandEdge" }, new Material { name = "ReefEdge" } };
-        return spawner;
+        return spawner = Tile(y);
+    }
+
+    EnvironmentSpawner Tile(float y)
+    {
+        EnvironmentSpawner tile = Make<EnvironmentSpawner>("Spawner", 0, y);
+        tile.player = player;
+        tile.spawnList = lists;
+        tile.spawnPositionsParent = new GameObject("SpawnPositions").transform;
+        tile.pickups = pickups;
+        tile.scoreKeeper = scoreKeeper;
+        tile.ground = Make<MeshRenderer>("Ground");
+        tile.groundTextures = new[] { new Material { name = "Sand" }, new Material { name = "Reef" } };
+        tile.transitionTexture = new[] { new Material { name = "SandEdge" }, new Material { name = "ReefEdge" } };
+        return tile;
     }
 
     static SpawnLists.Zone Zone(params GameObject[] obstacles)
@@ -51,8 +59,13 @@ public class WorldTests : SceneTest
 
     List<Transform> Obstacles()
     {
+        return Obstacles(spawner);
+    }
+
+    static List<Transform> Obstacles(EnvironmentSpawner tile)
+    {
         List<Transform> obstacles = new List<Transform>();
-        foreach (Transform spawnPosition in spawner.spawnPositionsParent)
+        foreach (Transform spawnPosition in tile.spawnPositionsParent)
         {
             if (spawnPosition.childCount > 0)
             {
@@ -111,6 +124,33 @@ public class WorldTests : SceneTest
         Engine.Run(0.3f);
         Assert.Equal("Reef", spawner.ground.sharedMaterial.name);
         Assert.All(Obstacles(), o => Assert.Equal("ReefRock(Clone)", o.name));
+    }
+
+    [Fact]
+    public void RestartTogglesTheFirstTileSwitchesOffTheOthersAndTakesThemBackToTheirStart()
+    {
+        EnvironmentSpawner first = Beach(10, 0, 50);
+        EnvironmentSpawner second = Tile(55);
+        player.transform.position = new Vector3(0, 30);
+        SandController sandController = Make<SandController>("SandController");
+        sandController.environmentSpawners = new List<EnvironmentSpawner> { first, second };
+        Engine.Run(0.3f);
+        Assert.NotEmpty(Obstacles(first));
+        Assert.NotEmpty(Obstacles(second));
+        Assert.Equal("Reef", second.ground.sharedMaterial.name);
+        second.transform.position = new Vector3(0, 80);
+        lists.barnacleSpawnChance = 0.5f;
+
+        sandController.Reset();
+        lists.Reset();
+        Engine.Frame();
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(second.gameObject.activeSelf);
+        Assert.Equal(55f, second.transform.position.y);
+        Assert.Empty(Obstacles(first));
+        Assert.Empty(Obstacles(second));
+        Assert.Equal("Sand", second.ground.sharedMaterial.name);
+        Assert.Equal(0.05f, lists.barnacleSpawnChance);
     }
 
     [Fact]
