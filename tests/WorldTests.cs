@@ -57,11 +57,6 @@ public class WorldTests : SceneTest
         return zone;
     }
 
-    List<Transform> Obstacles()
-    {
-        return Obstacles(spawner);
-    }
-
     static List<Transform> Obstacles(EnvironmentSpawner tile)
     {
         List<Transform> obstacles = new List<Transform>();
@@ -83,7 +78,7 @@ public class WorldTests : SceneTest
 
         Assert.Equal(36, spawner.spawnPositionsParent.childCount);
         Assert.Equal("Reef", spawner.ground.sharedMaterial.name);
-        List<Transform> obstacles = Obstacles();
+        List<Transform> obstacles = Obstacles(spawner);
         Assert.NotEmpty(obstacles);
         foreach (Transform obstacle in obstacles)
         {
@@ -101,7 +96,7 @@ public class WorldTests : SceneTest
 
         player.transform.position = new Vector3(0, 200);
         Engine.Run(0.3f);
-        Assert.Empty(Obstacles());
+        Assert.Empty(Obstacles(spawner));
         Assert.False(obstacles[0]);
     }
 
@@ -111,8 +106,8 @@ public class WorldTests : SceneTest
         Beach(0, 0, 50);
         Engine.Run(0.3f);
         Assert.Equal("SandEdge", spawner.ground.sharedMaterial.name);
-        Assert.All(Obstacles(), o => Assert.Equal("SandRock(Clone)", o.name));
-        Assert.All(Obstacles(), o => Assert.True(Vector2.Distance(o.parent.position, new Vector2(0, 0)) > 5));
+        Assert.All(Obstacles(spawner), o => Assert.Equal("SandRock(Clone)", o.name));
+        Assert.All(Obstacles(spawner), o => Assert.True(Vector2.Distance(o.parent.position, new Vector2(0, 0)) > 5));
 
         Engine.Clear();
         Beach(50, 0, 50);
@@ -123,7 +118,7 @@ public class WorldTests : SceneTest
         Beach(500, 0, 50, 0);
         Engine.Run(0.3f);
         Assert.Equal("Reef", spawner.ground.sharedMaterial.name);
-        Assert.All(Obstacles(), o => Assert.Equal("ReefRock(Clone)", o.name));
+        Assert.All(Obstacles(spawner), o => Assert.Equal("ReefRock(Clone)", o.name));
     }
 
     [Fact]
