@@ -7,8 +7,6 @@ public class InkSpawner : MonoBehaviour
     public GameObject splat;
     public float splatDelay = 0.2f;
 
-    private Color32 splatColor;
-
     public void SpawnInk(bool glass)
     {
         StartCoroutine(SpawnIndividual(3, glass));
@@ -19,7 +17,7 @@ public class InkSpawner : MonoBehaviour
     /// </summary>
     IEnumerator SpawnIndividual(int splatCount, bool glass)
     {
-        splatColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
+        Color32 splatColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
         for (int i = 0; i < splatCount; i++)
         {
             GameObject s = Instantiate(splat, gameObject.transform);

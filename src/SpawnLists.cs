@@ -74,7 +74,7 @@ public class SpawnLists : MonoBehaviour
                     // GameObject.ToString is "name (UnityEngine.GameObject)". Cutting at the first
                     // space also cuts names that contain spaces.
                     int obstacleNameEnd = obstacle.name.IndexOf(' ');
-                    obstacle.name = obstacle.name.Substring(0, obstacleNameEnd);
+                    obstacle.name = obstacleNameEnd < 0 ? obstacle.name : obstacle.name.Substring(0, obstacleNameEnd);
                 }
 
 
@@ -110,7 +110,7 @@ public class SpawnLists : MonoBehaviour
                 {
                     detail.name = detail.detail.ToString();
                     int detailNameEnd = detail.name.IndexOf(' ');
-                    detail.name = detail.name.Substring(0, detailNameEnd);
+                    detail.name = detailNameEnd < 0 ? detail.name : detail.name.Substring(0, detailNameEnd);
                 }
             }
         }
