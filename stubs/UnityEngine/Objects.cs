@@ -28,10 +28,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject src = (GameObject)(Object)original;
-            GameObject go = Engine.Copy(src, null, src.name + "(Clone)");
-            go.transform.position = src.transform.position;
-            return Awake<T>(go);
+            Transform source = ((GameObject)(Object)original).transform;
+            return Instantiate(original, source.position, source.rotation, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
