@@ -22,7 +22,7 @@ public class LootBox : MonoBehaviour
     private void DropLoot()
     {
         KeyValuePair<GameObject, Texture> lootDropItem = lootTable.PickLootDropItem();
-        GameObject loot = Instantiate(lootDropItem.Key, transform.position, lootDropItem.Key.transform.rotation) as GameObject;
+        GameObject loot = Instantiate(lootDropItem.Key, transform.position, lootDropItem.Key.transform.rotation);
         // Renderer.material gives this loot its own material copy, so the shared material keeps
         // its texture.
         loot.GetComponentInChildren<Renderer>().material.mainTexture = lootDropItem.Value;

@@ -69,7 +69,7 @@ public class SpawnLists : MonoBehaviour
                 foreach (Obstacles obstacle in zone.obstacles)
                 {
                     // For those weights this gives 30, 10 and 60 percent.
-                    obstacle.dropPercent = ((float)obstacle.dropWeight / (float)zone.totalWeight) * 100;
+                    obstacle.dropPercent = ((float)obstacle.dropWeight / zone.totalWeight) * 100;
                     obstacle.name = obstacle.obstacle.ToString();
                     // GameObject.ToString is "name (UnityEngine.GameObject)". Cutting at the first
                     // space also cuts names that contain spaces.
