@@ -27,8 +27,8 @@ public class Pickups : MonoBehaviour
         if(spawnList.barnacle != null && !masterController.barnacles)
 
         {
-			float barnacleSpawnChance = UnityEngine.Random.value;
-			if(barnacleSpawnChance < spawnList.barnacleSpawnChance)
+			float randomVal = UnityEngine.Random.value;
+			if(randomVal < spawnList.barnacleSpawnChance)
                 {
 					Vector2 coordinates = new Vector2(rock.position.x, rock.position.y) + UnityEngine.Random.insideUnitCircle.normalized * radius;
 					// A point overlapping dontSpawnOnThis is dropped, not retried, so real counts
@@ -122,11 +122,11 @@ public class Pickups : MonoBehaviour
             if (!dontSpawn)
             {
                 // zone must index zoneDet.
-                GameObject barnacle = Instantiate(spawnList.RandomDetail(zone), coordinates, transform.rotation);
-                barnacle.transform.Rotate(0, 0, UnityEngine.Random.Range(0f, 360f));
-                barnacle.transform.localScale = Vector3.one * UnityEngine.Random.Range(0.4f, 0.8f);
+                GameObject detail = Instantiate(spawnList.RandomDetail(zone), coordinates, transform.rotation);
+                detail.transform.Rotate(0, 0, UnityEngine.Random.Range(0f, 360f));
+                detail.transform.localScale = Vector3.one * UnityEngine.Random.Range(0.4f, 0.8f);
                 // Everything here is parented to the rock, so destroying the rock removes it all.
-                barnacle.transform.parent = rock;
+                detail.transform.parent = rock;
             }
         }
     }
