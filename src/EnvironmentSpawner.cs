@@ -144,8 +144,7 @@ public class EnvironmentSpawner : MonoBehaviour
         // origin never get one.
         if (dist < spawnDistance && spawnPosition.childCount == 0 && Vector2.Distance(spawnPosition.position, new Vector2(0, 0)) > 5)
         {
-            GameObject m = spawnList.RandomObstacle(zone);
-            obstacle = Instantiate(m);
+            obstacle = Instantiate(spawnList.RandomObstacle(zone));
             obstacle.transform.parent = spawnPosition;
             SetObstacleTransform(spawnPosition);
         }
