@@ -72,7 +72,7 @@ public class PlayerPrefsManager : MonoBehaviour {
     /// </summary>
     public static bool TutorialIsActive()
 	{
-		return PlayerPrefs.GetInt (TUTORIAL_KEY) == 1 ? true : false;
+		return PlayerPrefs.GetInt (TUTORIAL_KEY) == 1;
 	}
 
 	public static void SetTutorialIsActive(bool value)
@@ -87,7 +87,7 @@ public class PlayerPrefsManager : MonoBehaviour {
 
     public static bool UseGyro()
     {
-        return PlayerPrefs.GetInt(USE_GYRO_KEY) == 1 ? true : false;
+        return PlayerPrefs.GetInt(USE_GYRO_KEY) == 1;
     }
 
     /// <summary>
@@ -101,7 +101,7 @@ public class PlayerPrefsManager : MonoBehaviour {
 
     public static bool AutomaticSignIn()
     {
-        return PlayerPrefs.GetInt(AUTOMATIC_SIGN_IN_KEY) == 1 ? true : false;
+        return PlayerPrefs.GetInt(AUTOMATIC_SIGN_IN_KEY) == 1;
     }
 
     public static void SetMuteSound(bool value)
@@ -111,12 +111,12 @@ public class PlayerPrefsManager : MonoBehaviour {
 
     public static bool MuteSound()
     {
-        return PlayerPrefs.GetInt(MUTE_KEY) == 1 ? true : false;
+        return PlayerPrefs.GetInt(MUTE_KEY) == 1;
     }
 
     public static bool FeedbackGiven()
     {
-        return PlayerPrefs.GetInt(FEEDBACK_KEY) == 1 ? true : false;
+        return PlayerPrefs.GetInt(FEEDBACK_KEY) == 1;
     }
 
     public static void SetFeedbackGiven(bool value)
@@ -126,7 +126,7 @@ public class PlayerPrefsManager : MonoBehaviour {
 
     public static bool FBLikeGiven()
     {
-        return PlayerPrefs.GetInt(FACEBOOK_LIKE_KEY) == 1 ? true : false;
+        return PlayerPrefs.GetInt(FACEBOOK_LIKE_KEY) == 1;
     }
 
     public static void SetFBLikeGiven(bool value)
